@@ -52,9 +52,9 @@ public class ScreenshotTakerPro : MonoBehaviour {
 		        if (mega7) Destroy(rt);
 		        var bytes = screenShot.EncodeToPNG();
 				// In the editor files go under the Assets screenshots folder, otherwise beside the
-				// data folder; the folder must already exist or the write throws.
-				if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) System.IO.File.WriteAllBytes(Application.dataPath + "/screenshots/screen" + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss")+" "+ssCounter+".png", bytes);
-				else System.IO.File.WriteAllBytes(Application.dataPath + "/../screenshots/screen" + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss")+" "+ssCounter+".png", bytes);
+				// data folder; the folder is created first when it is missing.
+				if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) System.IO.File.WriteAllBytes(System.IO.Directory.CreateDirectory(Application.dataPath + "/screenshots").FullName + "/screen" + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss")+" "+ssCounter+".png", bytes);
+				else System.IO.File.WriteAllBytes(System.IO.Directory.CreateDirectory(Application.dataPath + "/../screenshots").FullName + "/screen" + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss")+" "+ssCounter+".png", bytes);
 				// Shots in one press share a timestamp to the second, so the counter keeps their
 				// names apart.
 				ssCounter++;

@@ -23,11 +23,9 @@ public class TrackAnim : MonoBehaviour {
 	virtual public void Update () {
 		if(mRenderer)
 		{
-			 // Speed is applied per frame, not scaled by frame time, so scroll rate depends on
-			 // frame rate.
-			 Offset+=Input.GetAxis("Vertical")*Speed;
-			 // Resets once the offset passes one texture width either way; with Speed 10 any
-			 // throttle input exceeds this at once.
+			 // Speed is scaled by frame time, so scroll rate does not depend on frame rate.
+			 Offset+=Input.GetAxis("Vertical")*Speed*Time.deltaTime;
+			 // Resets once the offset passes one texture width either way.
 			 if(Mathf.Abs(Offset)>1)
 			 {
 				Offset=0;
