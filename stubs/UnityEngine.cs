@@ -65,8 +65,8 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static float Abs (float f) { return Math.Abs(f); }
-		public static float Clamp (float value, float min, float max) { return Math.Clamp(value, min, max); }
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * Math.Clamp(t, 0, 1); }
+		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
 	}
 
 	public static class Random {
