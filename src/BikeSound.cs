@@ -45,7 +45,7 @@ public class BikeSound : MonoBehaviour {
 	
 	// Update is called once per frame
 	virtual public void Update () {
-		if(EngineSource)
+		if(EngineSource&&Time.deltaTime>0)
 		{
 			// Local velocity from the last frame's position; speed.x is the forward axis used for
 			// pitch.

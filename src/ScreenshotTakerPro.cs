@@ -33,6 +33,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 			RenderTexture rt = null;
 			foreach(var c in cameras)
 			{
+				var oldTarget=c.targetTexture;
 				if(mega7)
 				{
 					// A fresh render texture per camera; it is destroyed after the read so none
@@ -48,7 +49,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 		        // not a render of camera c.
 		        screenShot.ReadPixels(new Rect(0, 0, resoWidth, resoHeight), 0, 0, false);
 				if (mega7)RenderTexture.active = null; 
-				c.targetTexture = null;
+				c.targetTexture = oldTarget;
 		        if (mega7) Destroy(rt);
 		        var bytes = screenShot.EncodeToPNG();
 				// In the editor files go under the Assets screenshots folder, otherwise beside the

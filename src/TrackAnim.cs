@@ -25,10 +25,10 @@ public class TrackAnim : MonoBehaviour {
 		{
 			 // Speed is scaled by frame time, so scroll rate does not depend on frame rate.
 			 Offset+=Input.GetAxis("Vertical")*Speed*Time.deltaTime;
-			 // Resets once the offset passes one texture width either way.
+			 // Wraps once the offset passes one texture width either way.
 			 if(Mathf.Abs(Offset)>1)
 			 {
-				Offset=0;
+				Offset%=1;
 			 }
 			mRenderer.material.SetTextureOffset("_MainTex",new Vector2(Offset,0.0f));
 		}

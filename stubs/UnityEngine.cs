@@ -94,7 +94,6 @@ namespace UnityEngine {
 
 	public class AudioClip : Object { }
 
-	// No sound device: a source only keeps its state.
 	public class AudioSource : Component {
 		public AudioClip clip;
 		public float volume, pitch = 1;
@@ -102,7 +101,6 @@ namespace UnityEngine {
 		public void Play () { isPlaying = true; }
 	}
 
-	// No renderer: Render draws nothing.
 	public class Camera : Component {
 		public float depth;
 		public RenderTexture targetTexture;
@@ -118,7 +116,7 @@ namespace UnityEngine {
 
 	public enum TextureFormat { RGB24 }
 
-	// Nothing is rendered, so ReadPixels has nothing to read and the pixels stay blank.
+	// Nothing is rendered, so the pixels stay blank.
 	public class Texture2D : Object {
 		int width, height;
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain) { this.width = width; this.height = height; }

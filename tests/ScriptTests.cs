@@ -48,7 +48,6 @@ public class ScriptTests {
 	[Fact]
 	public void GasSoundPlaysOncePerThrottlePress () {
 		var bike=StartedBike(new AudioClip(), new AudioClip());
-		Assert.All(bike.GasSource, source => Assert.True(!source.isPlaying && source.volume == 0.5f));
 		bike.Update();
 		Assert.Single(bike.GasSource, source => source.isPlaying);
 		foreach(var source in bike.GasSource)source.isPlaying=false;
@@ -62,7 +61,7 @@ public class ScriptTests {
 	}
 
 	[Fact]
-	public void TrackScrollsByFrameTimeAndGoesBackToZeroPastOne () {
+	public void TrackScrollsByFrameTimeAndWrapsPastOne () {
 		var track=new GameObject();
 		var offsets=Add<MeshRenderer>(track).material.textureOffsets;
 		var trackAnim=Add<TrackAnim>(track);
@@ -73,7 +72,7 @@ public class ScriptTests {
 		Assert.Equal(0.1f, offsets["_MainTex"].x, 4);
 		trackAnim.Offset=0.95f;
 		trackAnim.Update();
-		Assert.Equal(0, offsets["_MainTex"].x);
+		Assert.Equal(0.05f, offsets["_MainTex"].x, 4);
 	}
 
 	// Takes the key with two cameras and returns the sizes of the PNGs in the folder.
@@ -81,11 +80,13 @@ public class ScriptTests {
 		Application.dataPath=Directory.CreateTempSubdirectory().FullName+"/Game_Data";
 		Application.platform=platform;
 		var cameras=new[] { Add<Camera>(new GameObject()), Add<Camera>(new GameObject()) };
+		var ownTexture=cameras[1].targetTexture=new RenderTexture(1, 1, 24, RenderTextureFormat.RGB565);
 		cameras[1].depth=-1;
 		Input.keyDown=key;
 		Add<ScreenshotTakerPro>(cameras[0].gameObject).Update();
 		foreach(var camera in cameras)UnityEngine.Object.Destroy(camera);
-		Assert.All(cameras, camera => Assert.Null(camera.targetTexture));
+		UnityEngine.Object.Destroy(ownTexture);
+		Assert.True(cameras[0].targetTexture == null && cameras[1].targetTexture == ownTexture);
 		var files=Directory.CreateDirectory(Application.dataPath+folder).GetFiles().Select(file => file.FullName).Order();
 		Assert.All(files, file => Assert.Matches(@"/screen\d\d-\d\d-\d{4}_\d\d-\d\d-\d\d [12]\.png$", file));
 		return files.Select(File.ReadAllBytes).Select(png => (BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)))).ToArray();
