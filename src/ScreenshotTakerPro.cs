@@ -10,10 +10,10 @@ public class ScreenshotTakerPro : MonoBehaviour {
 		// current screen size.
 		if(Input.GetKeyDown("p") || Input.GetKeyDown("o"))
 		{
-			bool mega7=Input.GetKeyDown("o");
+			bool highRes=Input.GetKeyDown("o");
 			int resoWidth=5000;
 			int resoHeight=2200;
-			if(!mega7)
+			if(!highRes)
 			{
 				resoWidth=Screen.width;
 				resoHeight=Screen.height;
@@ -34,7 +34,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 			foreach(var c in cameras)
 			{
 				var oldTarget=c.targetTexture;
-				if(mega7)
+				if(highRes)
 				{
 					// A fresh render texture per camera; it is destroyed after the read so none
 					// outlive the loop.
@@ -44,13 +44,13 @@ public class ScreenshotTakerPro : MonoBehaviour {
 				}
 		        Texture2D screenShot = null;
 		        screenShot = new Texture2D(resoWidth, resoHeight, TextureFormat.RGB24, false);
-				if (mega7)RenderTexture.active = rt;
+				if (highRes)RenderTexture.active = rt;
 		        // Without the high-resolution path, this reads whatever render target is active,
 		        // not a render of camera c.
 		        screenShot.ReadPixels(new Rect(0, 0, resoWidth, resoHeight), 0, 0, false);
-				if (mega7)RenderTexture.active = null; 
+				if (highRes)RenderTexture.active = null; 
 				c.targetTexture = oldTarget;
-		        if (mega7) Destroy(rt);
+		        if (highRes) Destroy(rt);
 		        var bytes = screenShot.EncodeToPNG();
 				// In the editor files go under the Assets screenshots folder, otherwise beside the
 				// data folder; the folder is created first when it is missing.
