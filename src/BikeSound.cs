@@ -16,8 +16,8 @@ public class BikeSound : MonoBehaviour {
 
 	public BikeSound()
 	{
-		EngineVolume = (float)0.5;
-		GasVolume = (float)0.5;
+		EngineVolume = 0.5f;
+		GasVolume = 0.5f;
 		MaxPitch = 1.3f;
 		MinPitch = 0.9f;
 		MaxPitchSpeed = 10;
@@ -51,12 +51,11 @@ public class BikeSound : MonoBehaviour {
 			// pitch.
 			var speed=this.transform.InverseTransformDirection(this.transform.position-OldPos)/Time.deltaTime;
 			OldPos=this.transform.position;
-			float p = 0;
 			// Example: speed.x 5 with the defaults gives 0.9 + 0.4 × 0.5 = 1.1.
-			p=(float)(MinPitch+((MaxPitch-MinPitch)*(speed.x/MaxPitchSpeed)));
+			var p=MinPitch+((MaxPitch-MinPitch)*(speed.x/MaxPitchSpeed));
 			p=Mathf.Clamp(p,MinPitch,MaxPitch);
 			// Smooths toward the target pitch instead of jumping.
-			EngineSource.pitch=Mathf.Lerp(EngineSource.pitch,p,(float)Time.deltaTime*20);
+			EngineSource.pitch=Mathf.Lerp(EngineSource.pitch,p,Time.deltaTime*20);
 		}
 		// GasSource is only allocated when GasSounds has entries.
 		if(GasSource.Length > 0)
@@ -69,7 +68,7 @@ public class BikeSound : MonoBehaviour {
 
 	virtual public void PlayGasSound () {
 		PlayingGass=true;
-		var i=(int)Random.Range(0,GasSource.Length);
+		var i=Random.Range(0,GasSource.Length);
 		if (!(GasSource[i].isPlaying))GasSource[i].Play();
 	}
 

@@ -42,8 +42,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 		        	c.targetTexture = rt;
 		        	c.Render();
 				}
-		        Texture2D screenShot = null;
-		        screenShot = new Texture2D(resoWidth, resoHeight, TextureFormat.RGB24, false);
+		        var screenShot = new Texture2D(resoWidth, resoHeight, TextureFormat.RGB24, false);
 				if (highRes)RenderTexture.active = rt;
 		        // Without the high-resolution path, this reads whatever render target is active,
 		        // not a render of camera c.
